@@ -424,13 +424,13 @@ public class Score : MonoBehaviour
             suite.GetComponent<ScriptLancement>().nomScene = "CourRaiponce";
         }
 
-        StartCoroutine(wait5s());
+        StartCoroutine(wait15s());
     }
 
     /// <summary>
     /// Waits 15 s, then shows GOscore only if it is assigned.
     /// </summary>
-    IEnumerator wait5s()
+    IEnumerator wait15s()
     {
         yield return new WaitForSeconds(15);
         if (GOscore != null)
