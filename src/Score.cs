@@ -223,7 +223,7 @@ public class Score : MonoBehaviour
     /// <summary>
     /// Clamps to 0..10 and keeps one decimal, so 7.26 becomes 72.6, rounds to 73 and shows "7.3".
     /// </summary>
-    private string aff2(float val) {
+    private string affMoyenne(float val) {
         if (val > 10) val = 10;
         if (val < 0) val = 0;
         val = Mathf.Round(val*10)/10;
@@ -327,10 +327,10 @@ public class Score : MonoBehaviour
         txtScoreRaiponce3.text = aff(tableauScore["raiponce"][numRound][3]);
         txtScoreRaiponce4.text = aff(tableauScore["raiponce"][numRound][4]);
         // These are the averages after any adjustment above.
-        txtScoreBelle5.text = aff2(scoreBelle);
-        txtScoreElsa5.text = aff2(scoreElsa);
-        txtScoreMulan5.text = aff2(scoreMulan);
-        txtScoreRaiponce5.text = aff2(scoreRaiponce);
+        txtScoreBelle5.text = affMoyenne(scoreBelle);
+        txtScoreElsa5.text = affMoyenne(scoreElsa);
+        txtScoreMulan5.text = affMoyenne(scoreMulan);
+        txtScoreRaiponce5.text = affMoyenne(scoreRaiponce);
 
 
     }
